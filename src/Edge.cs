@@ -89,6 +89,7 @@ public class Edge : MonoBehaviour
 			{
 				mTargetPositionDirty = false;
 				mCloseEnough = true;
+				return;
 			}
 			else if( sqrDist < mAcceptableDistanceSquared )
 			{
@@ -99,7 +100,7 @@ public class Edge : MonoBehaviour
 				mCloseEnough = false;
 			}
 			// The direction is normalized, so each axis moves Speed * tweener * modifier per
-			// frame. Within EPSILON the edge still makes one last step.
+			// frame. Within EPSILON the edge has arrived and makes no further step.
 			Vector3 move = (mTargetPosition - presentPos).normalized;
 
 			trans.Translate( new Vector3( move.x * Speed.x * fakeTweener * mSpeedModifier.x, move.y * Speed.y * fakeTweener * mSpeedModifier.y, move.z * Speed.z * fakeTweener * mSpeedModifier.z ) );
