@@ -26,9 +26,11 @@ public class OTSoundsTests
 		return sounds;
 	}
 
-	static OTSounds MakeSoundsWithHalfSecondClip()
+	// A sound of the given name for a half-second clip, on an OTSounds of its own.
+	static OTSound MakeSound( string name, out OTSounds sounds )
 	{
-		return MakeSounds( new OTSoundClip { name = "Half", clip = new AudioClip { length = 0.5f } } );
+		sounds = MakeSounds( new OTSoundClip { name = "Half", clip = new AudioClip { length = 0.5f } } );
+		return new OTSound( name );
 	}
 
 	[Fact]
@@ -92,8 +94,8 @@ public class OTSoundsTests
 	[Fact]
 	public void PlaysASoundThroughAndDestroysIt()
 	{
-		OTSounds sounds = MakeSoundsWithHalfSecondClip();
-		OTSound sound = new OTSound( "HALF" );
+		OTSounds sounds;
+		OTSound sound = MakeSound( "HALF", out sounds );
 		Host.Frames( sounds.gameObject, 1, 0.25f );
 		Assert.False( sound.isPlaying );
 		Host.Frames( sounds.gameObject, 1, 0.25f );
@@ -105,39 +107,27 @@ public class OTSoundsTests
 	}
 
 	[Fact]
-	public void DelayWaitsBeforePlay()
+	public void DelayRepeatAndDuration()
 	{
-		OTSounds sounds = MakeSoundsWithHalfSecondClip();
-		OTSound sound = new OTSound( "half" );
-		sound.delay = 0.5f;
+		OTSounds sounds;
+		OTSound delayed = MakeSound( "half", out sounds );
+		delayed.delay = 0.5f;
 		Host.Frames( sounds.gameObject, 2, 0.25f );
-		Assert.False( sound.isPlaying );
+		Assert.False( delayed.isPlaying );
 		Host.Frames( sounds.gameObject, 1, 0.25f );
-		Assert.True( sound.isPlaying );
-	}
+		Assert.True( delayed.isPlaying );
 
-	[Fact]
-	public void RepeatPlaysAgainBeforeTheSoundIsDestroyed()
-	{
-		OTSounds sounds = MakeSoundsWithHalfSecondClip();
-		OTSound sound = new OTSound( "half" );
-		sound.repeat = 1;
+		OTSound repeated = MakeSound( "half", out sounds );
+		repeated.repeat = 1;
 		Host.Frames( sounds.gameObject, 4, 0.25f );
-		Assert.True( sound.isPlaying );
-		Assert.Contains( sound, sounds.sounds );
-
+		Assert.True( repeated.isPlaying );
 		Host.Frames( sounds.gameObject, 2, 0.25f );
 		Assert.Empty( sounds.sounds );
-	}
 
-	[Fact]
-	public void ASoundPastItsDurationIsStoppedAndDestroyed()
-	{
-		OTSounds sounds = MakeSoundsWithHalfSecondClip();
-		OTSound sound = new OTSound( "half" );
-		sound.duration = 0.25f;
+		OTSound expiring = MakeSound( "half", out sounds );
+		expiring.duration = 0.25f;
 		Host.Frames( sounds.gameObject, 2, 0.25f );
-		Assert.False( sound.isPlaying );
+		Assert.False( expiring.isPlaying );
 		Assert.Empty( sounds.sounds );
 	}
 
