@@ -3,7 +3,7 @@ using UnityEngine;
 public class Edge : MonoBehaviour 
 {
 	/// <summary>
-	/// 0.0001 squared equals 0.01 units; nearer than this, the edge stops moving.
+	/// 0.01 units, squared; nearer than this, the edge stops moving.
 	/// </summary>
 	const float EPSILON_SQUARED = 0.0001f;
 
@@ -23,10 +23,10 @@ public class Edge : MonoBehaviour
 	protected Vector3 mSpeedModifier;
 
 	/// <summary>
-	/// 0.04 squared equals 0.2 units; inside this range CloseEnough is set but the edge keeps
+	/// 0.2 units, squared; inside this range CloseEnough is set but the edge keeps
 	/// moving.
 	/// </summary>
-	private float mAcceptableDistanceSquared = 0.040000003f;
+	private float mAcceptableDistanceSquared = 0.2f * 0.2f;
 	
 	#endregion
 	
