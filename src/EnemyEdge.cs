@@ -259,7 +259,7 @@ public class EnemyEdge : Edge
 		// gives a vertical line.
 		IsVertical = ( Mathf.Abs( origin.x - dest.x ) > Mathf.Abs( origin.y - dest.y ) );
 		transform.position = origin;
-		mSweepDestination = new Vector3( dest.x, dest.y, dest.z );
+		mSweepDestination = dest;
 		SetTargetX( dest.x );
 		SetTargetY( dest.y );
 		SetState( State.SWEEP );
